@@ -102,7 +102,7 @@ internal sealed class _SmallBasicProgram {
 
         internal static void loadimages() {
             imagebloat = "";
-            key = "xxxxxxxxxxVitexXxikora";
+            key = "xxxxxxxxxxBelvoNor";
             Microsoft.SmallBasic.Library.File.CopyFile(lent, path + "temp.lent");
             Microsoft.SmallBasic.Library.File.WriteLine(path + "temp.lent", 1, "");
             Microsoft.SmallBasic.Library.File.WriteLine(path + "temp.lent", 2, "");

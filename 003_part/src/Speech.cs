@@ -21,7 +21,7 @@ namespace SpeechExtension
         {
             _speed = speed;
 
-            _speed = Math.Min(10, Math.Max(-10, (int)_speed));
+            _speed = System.Math.Min(10, System.Math.Max(-10, (int)_speed));
             return _speed;
         }
 

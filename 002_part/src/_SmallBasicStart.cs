@@ -1,0 +1,5 @@
+internal static class _SmallBasicStart {
+        static void Main() {
+            _SmallBasicProgram._Main();
+        }
+    }
