@@ -11,7 +11,7 @@ namespace ShapesExtension
     {
       var shapes = GraphicsWindow.Form.Controls;
       shapes[shapeName].Tag = z.Number;
-      foreach (var shape in shapes.Cast<Control>().Where(shape => shape.Tag is double).OrderBy(shape => (double)shape.Tag).ToList()) shape.BringToFront();
+      shapes.SetChildIndex(shapes[shapeName], shapes.Cast<Control>().Count(shape => shape.Tag is double higher && higher > z.Number));
     }
   }
 }
