@@ -39,7 +39,7 @@ namespace FC
     public static Primitive AddProgressBar(Primitive width, Primitive height, Primitive value) => Add(new ProgressBar { Value = (int)value }, "ProgressBar", width, height);
     public static void Move(Primitive controlName, Primitive x, Primitive y) => Get(controlName).Location = new Point((int)x, (int)y);
     public static void Remove(Primitive controlName) => Get(controlName).Dispose();
-    public static Primitive GetText(Primitive controlName) => Get(controlName) is ProgressBar bar ? bar.Value : (Primitive)Get(controlName).Text;
+    public static Primitive GetText(Primitive controlName) => Get(controlName).Text;
     public static Primitive GetChecked(Primitive controlName) => ((CheckBox)Get(controlName)).Checked;
     public static void SetChecked(Primitive controlName, Primitive value) => ((CheckBox)Get(controlName)).Checked = value;
 

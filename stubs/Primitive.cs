@@ -1,4 +1,4 @@
-// Stand-in for Small Basic's Primitive: a text, read as a number or as an array of key=value; pairs.
+// Stand-in for Small Basic's Primitive: text read as a number or as key=value; pairs.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

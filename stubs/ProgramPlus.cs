@@ -1,4 +1,4 @@
-// Plain stand-in for OskariPrograms' ProgramPlus: the desktop shell's file associations are not rebuilt, so it changes nothing.
+// Plain stand-in for OskariPrograms' ProgramPlus: it registers no file association.
 using Microsoft.SmallBasic.Library;
 
 namespace OskariPrograms.SmallBasic.Library

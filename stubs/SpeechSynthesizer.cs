@@ -1,4 +1,4 @@
-// Plain stand-in for the Windows speech engine behind System.Speech's SpeechSynthesizer: espeak-ng speaks the text.
+// Plain stand-in for System.Speech's Windows speech engine: espeak-ng speaks.
 using System.Diagnostics;
 
 namespace System.Speech.Synthesis

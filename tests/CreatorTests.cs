@@ -25,9 +25,11 @@ public class CreatorTests
     Creator.Control("importb").Release();
   }
 
-  internal static string Create()
+  internal static string Create(int width = 40, int height = 20)
   {
     Import();
+    Creator.Control("tbwidth").Text = width + "";
+    Creator.Control("tbheight").Text = height + "";
     var lent = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
     Ui.Answer(lent);
     Creator.Control("createb").Release();

@@ -21,8 +21,7 @@ static class Ui
   {
     var task = new Task(test);
     Work.Add(task.RunSynchronously);
-    Assert.True(Task.WhenAny(task, Task.Delay(60000)).Result == task, "no answer within a minute");
-    task.GetAwaiter().GetResult();
+    Assert.True(task.Wait(60000), "no answer within a minute");
   }
 
   public static Form Window => (Form)typeof(GraphicsWindow).GetProperty("Form", Hidden).GetValue(null);

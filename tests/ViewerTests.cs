@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.SmallBasic.Library;
@@ -9,9 +10,9 @@ public class ViewerTests
 {
   static readonly Type Viewer = Ui.Program("LenticularViewer");
 
-  static void Show(Action whileShowing) => Ui.Run(() =>
+  static void Show(Action whileShowing, int width = 40, int height = 20) => Ui.Run(() =>
   {
-    string lent = CreatorTests.Create();
+    string lent = CreatorTests.Create(width, height);
     Primitive before = Viewer.Field("a");
     var shown = new System.Windows.Forms.Timer { Interval = 100 };
     shown.Tick += (sender, e) =>
@@ -28,12 +29,16 @@ public class ViewerTests
     finally { typeof(GraphicsWindow).GetField("KeyDown", Ui.Hidden).SetValue(null, null); }
   });
 
-  [Fact]
-  public void OpensTheCreatorsFileWithAllItsImages() => Show(() =>
+  [Theory, InlineData(1, 1, 1), InlineData(4, 2, 2), InlineData(4, 8, 4)]
+  public void OpensTheCreatorsFileWithAllItsImagesFittedToTheDesktop(int wide, int high, int shrink)
   {
-    Assert.Equal("2", (string)Viewer.Field("max"));
-    Assert.All(new[] { 1, 2 }, i => Assert.Equal(new Size(40, 20), Ui.Window.Controls[Viewer.Field("imgs")[i]].Size));
-  });
+    Size desktop = Screen.PrimaryScreen.Bounds.Size - new Size(12, 70), made = new Size(wide * desktop.Width / 2, high * desktop.Height / 2);
+    Show(() =>
+    {
+      Assert.Equal("2", (string)Viewer.Field("max"));
+      Assert.All(Ui.Window.Controls.OfType<PictureBox>().Prepend<Control>(Ui.Window), shown => Assert.Equal(new Size(made.Width / shrink, made.Height / shrink), shown.ClientSize));
+    }, made.Width, made.Height);
+  }
 
   [Fact]
   public void F5SetsTheFrameTime() => Show(() =>

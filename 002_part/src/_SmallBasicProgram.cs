@@ -52,13 +52,12 @@ internal sealed class _SmallBasicProgram {
             magperc = 1;
             if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(gw > dw)) {
                 magperc = dw / gw;
-                gw = gw * magperc;
             }
             if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(gh * magperc > dh)) {
                 magperc = dh / gh;
-                gh = gh * magperc;
-                gw = gw * magperc;
             }
+            gw = gw * magperc;
+            gh = gh * magperc;
             ft = Microsoft.SmallBasic.Library.Primitive.GetArrayValue(@params, "defaultframetime");
             format = Microsoft.SmallBasic.Library.Primitive.GetArrayValue(@params, "format");
             Microsoft.SmallBasic.Library.GraphicsWindow.Top = 0;
@@ -76,7 +75,7 @@ internal sealed class _SmallBasicProgram {
             max = Microsoft.SmallBasic.Library.Array.GetItemCount(img);
             j = 1;
             for (i = 1; Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(i <= max); i = i + 1) {
-                imgs = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Shapes.AddImage(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(img, i)), imgs, i);
+                imgs = Microsoft.SmallBasic.Library.Primitive.SetArrayValue(Microsoft.SmallBasic.Library.Shapes.AddImage(PictureTools.ResizeImage(Microsoft.SmallBasic.Library.Primitive.GetArrayValue(img, i), gw, gh)), imgs, i);
             }
             for (i = 1; Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean("true"); ) {
                 a = a + 1;

@@ -44,6 +44,7 @@ internal sealed class _SmallBasicProgram
   static Primitive pbar;//progress bar when uncompressing the images
   static Primitive imagedata;
   static Primitive res;
+  static Primitive resized;
 
 	/// <summary>
 	/// Program s entry point
@@ -176,12 +177,12 @@ internal sealed class _SmallBasicProgram
       i=1;
       while(i<=imgc){
         while(true){
-          img[i]=PictureTools.ResizeImage(img[i],width,height);
-          if(img[i]!="FAILED") break;
+          resized=PictureTools.ResizeImage(img[i],width,height);
+          if(resized!="FAILED") break;
           Program.Delay(100);
         }
         while(true){
-          res=PictureTools.ConvertImageToString(img[i]);
+          res=PictureTools.ConvertImageToString(resized);
           if(res!="FAILED") break;//when image conversion fails it gives "FAILED" as a response
           Program.Delay(100);
         }
