@@ -65,7 +65,7 @@ internal sealed class _SmallBasicProgram {
             Microsoft.SmallBasic.Library.GraphicsWindow.Width = gw;
             Microsoft.SmallBasic.Library.GraphicsWindow.Height = gh;
             Microsoft.SmallBasic.Library.GraphicsWindow.BackgroundColor = "CornSilk";
-            Microsoft.SmallBasic.Library.GraphicsWindow.Title = (Microsoft.SmallBasic.Library.Primitive)"Lenticular 3D Image Viewer by PrilaDex       Current animation speed: " + ft + "ms (change by F5)";
+            Microsoft.SmallBasic.Library.GraphicsWindow.Title = "Lenticular 3D Image Viewer by PrilaDex       Current animation speed: " + ft + "ms (change by F5)";
             Microsoft.SmallBasic.Library.GraphicsWindow.Show();
             path = Microsoft.SmallBasic.Library.Program.Directory + "/";
             Microsoft.SmallBasic.Library.GraphicsWindow.KeyDown += keyd;
@@ -96,7 +96,7 @@ internal sealed class _SmallBasicProgram {
             if (Microsoft.SmallBasic.Library.Primitive.ConvertToBoolean(Microsoft.SmallBasic.Library.GraphicsWindow.LastKey == "F5")) {
                 ft = Dialogs.AskForTextLine("Set the frame time in ms", "Animation speed");
             }
-            Microsoft.SmallBasic.Library.GraphicsWindow.Title = (Microsoft.SmallBasic.Library.Primitive)"Lenticular 3D Image Viewer by PrilaDex       Current animation speed: " + ft + "ms (change by F5)";
+            Microsoft.SmallBasic.Library.GraphicsWindow.Title = "Lenticular 3D Image Viewer by PrilaDex       Current animation speed: " + ft + "ms (change by F5)";
         }
 
         internal static void loadimages() {
